@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds a material reference assigned in the inspector.
+/// </summary>
+public class MaterialHolder : MonoBehaviour
+{
+	public Material mat;
+}
