@@ -261,29 +261,29 @@ public class Enemy : MonoBehaviour
 
         // CRAWLER kills count only while CRAWLER is the selected challenge type, and a BEAR_BOSS
         // counts as five crawlers.
-        if ((int)type == (int)PlayerData.Challenge2EnemyType && PlayerData.Challenge2EnemyType == EnemyType.CRAWLER)
+        if ((int)type == (int)PlayerData.Challenge2EnemyType && PlayerData.Challenge2EnemyType == (int)EnemyType.CRAWLER)
         {
             PlayerData.Challenge2CurrentCount++;
         }
-        if(type == EnemyType.BEAR_BOSS && PlayerData.Challenge2EnemyType == EnemyType.CRAWLER)
+        if(type == EnemyType.BEAR_BOSS && PlayerData.Challenge2EnemyType == (int)EnemyType.CRAWLER)
         {
             PlayerData.Challenge2CurrentCount += 5;
         }
 
-        if (type == EnemyType.UNICORN && PlayerData.Challenge2EnemyType == EnemyType.UNICORN)
+        if (type == EnemyType.UNICORN && PlayerData.Challenge2EnemyType == (int)EnemyType.UNICORN)
         {
             PlayerData.Challenge2CurrentCount++;
         }
-        if (type == EnemyType.UNICORN_BOSS && PlayerData.Challenge2EnemyType == EnemyType.UNICORN)
+        if (type == EnemyType.UNICORN_BOSS && PlayerData.Challenge2EnemyType == (int)EnemyType.UNICORN)
         {
             PlayerData.Challenge2CurrentCount += 5;
         }
 
-        if (type == EnemyType.CLOWN && PlayerData.Challenge2EnemyType == EnemyType.CLOWN)
+        if (type == EnemyType.CLOWN && PlayerData.Challenge2EnemyType == (int)EnemyType.CLOWN)
         {
             PlayerData.Challenge2CurrentCount++;
         }
-        if (type == EnemyType.CLOWN_BOSS && PlayerData.Challenge2EnemyType == EnemyType.CLOWN)
+        if (type == EnemyType.CLOWN_BOSS && PlayerData.Challenge2EnemyType == (int)EnemyType.CLOWN)
         {
             PlayerData.Challenge2CurrentCount += 5;
         }

@@ -1,0 +1,8 @@
+public enum CostumePiece
+{
+	HEAD,
+	TORSO,
+	HANDS,
+	DIAPER,
+	FEET
+}

@@ -1,0 +1,6 @@
+public enum EnemyState
+{
+	SEEK_PLAYER,
+	ATTACK_PLAYER,
+	RETREAT
+}
