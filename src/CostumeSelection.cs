@@ -306,4 +306,11 @@ public class CostumeSelection : MonoBehaviour
       }
     }
   }
+  /// <summary>
+  /// Called by a piece's shop badge, with the piece's number, to offer that piece of this outfit.
+  /// </summary>
+  public void ShowPurchasePanel (int piece)
+  {
+    purchasePanel.Show (CostumeName, ((CostumePiece)piece).ToString (), (CostumePiece)piece);
+  }
 }
