@@ -32,6 +32,20 @@ public class Coin : MonoBehaviour
 	}
 		
 
+	/// <summary>
+	/// The pick-up trigger (collisionObject) touching the baby collects the coin, once.
+	/// </summary>
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "Player" && !isCollected)
+		{
+			isCollected = true;
+			CollectCoin();
+			Globals.gameplayManager.ReportCoinCollected();
+			Destroy(gameObject);
+		}
+	}
+
 	public void CollectCoin() {
 		// Plays on a temporary source so the sound survives the coin being destroyed.
 		AudioSource.PlayClipAtPoint(coinSound, transform.position, 0.5f);

@@ -133,6 +133,9 @@ public class GameMenu : MonoBehaviour
 
 	public void ReportTantrum(float percentage)
 	{
+		tantrumBar.fillAmount = percentage;
+		// The tantrum can only be started from a full meter, and not while one runs.
+		tantrumButton.SetActive(percentage >= 1 && !Globals.IsHavingTantrum);
 	}
 
 	/// <summary>
