@@ -21,6 +21,7 @@ public class Enemy : MonoBehaviour
 
     public float force;
     public float maxSpeed;
+    public float attackRange;
 
     public float HealthFactor;
     public float DamageFactor;
@@ -68,6 +69,7 @@ public class Enemy : MonoBehaviour
         animController = GetComponent<Animator>();
         this.player = player;
         IsDead = false;
+        retreatTime = 1f;
 
         Globals.NumEnemiesAlive++;
 
@@ -89,19 +91,88 @@ public class Enemy : MonoBehaviour
         healthBar.gameObject.transform.position = HealthBarPosition.transform.position;
     }
 
-    public virtual void SeekPlayer()
+    /// <summary>
+    /// Each physics step while alive: the timers, the health bar, then the current state's
+    /// behaviour unless stunned.
+    /// </summary>
+    void FixedUpdate()
     {
-
+        if (IsDead)
+            return;
+        UpdateBase();
+        UpdateEnemyHealthBar();
+        if (IsDead || IsStunned())
+            return;
+        switch (currentState)
+        {
+            case EnemyState.SEEK_PLAYER:
+                SeekPlayer();
+                break;
+            case EnemyState.ATTACK_PLAYER:
+                AttackPlayer();
+                break;
+            case EnemyState.RETREAT:
+                Retreat();
+                break;
+        }
     }
 
+    /// <summary>
+    /// Runs at the player; within attackRange it stops and plays its attack clip, whose animation
+    /// event strikes.
+    /// </summary>
+    public virtual void SeekPlayer()
+    {
+        Vector3 toPlayer = player.transform.position - transform.position;
+        toPlayer.y = 0;
+        if (toPlayer.magnitude <= attackRange)
+        {
+            rb.velocity = new Vector3(0, rb.velocity.y, 0);
+            currentState = EnemyState.ATTACK_PLAYER;
+            animController.Play("Attack", -1, 0);
+            return;
+        }
+        Push(toPlayer);
+    }
+
+    /// <summary>
+    /// The attack lasts while its clip plays; then the enemy backs away for retreatTime.
+    /// </summary>
     public virtual void AttackPlayer()
     {
-
+        if (animController.GetCurrentAnimatorClipInfo(0)[0].clip.name != "Attack")
+        {
+            retreatDirection = transform.position - player.transform.position;
+            retreatDirection.y = 0;
+            retreatTimeLeft = retreatTime;
+            currentState = EnemyState.RETREAT;
+        }
     }
 
     public virtual void Retreat()
     {
+        retreatTimeLeft -= Time.deltaTime;
+        if (retreatTimeLeft <= 0)
+        {
+            currentState = EnemyState.SEEK_PLAYER;
+            return;
+        }
+        Push(retreatDirection);
+    }
 
+    /// <summary>
+    /// Faces the direction and pushes with force; only horizontal speed is capped at maxSpeed.
+    /// </summary>
+    protected void Push(Vector3 direction)
+    {
+        rb.rotation = Quaternion.LookRotation(direction);
+        rb.AddForce(direction.normalized * force, ForceMode.Impulse);
+        Vector2 velocity = new Vector2(rb.velocity.x, rb.velocity.z);
+        if (velocity.magnitude > maxSpeed)
+        {
+            velocity = velocity.normalized * maxSpeed;
+            rb.velocity = new Vector3(velocity.x, rb.velocity.y, velocity.y);
+        }
     }
 
     public virtual void OnFirstAnimationEvent()
@@ -162,14 +233,19 @@ public class Enemy : MonoBehaviour
         DOTTimeLeft += DOTTime;
     }
 
+    /// <summary>
+    /// Holds the enemy and its animation still until the stun runs out.
+    /// </summary>
     public virtual void Stun(float stunTime)
     {
-
+        stunTimeLeft = stunTime;
+        rb.velocity = Vector3.zero;
+        animController.speed = 0;
     }
 
     public virtual void UnStun()
     {
-
+        animController.speed = 1;
     }
 
     public bool IsStunned()
@@ -190,15 +266,14 @@ public class Enemy : MonoBehaviour
         }
 
         float damage = 0;
-        // With less than a frame of DOT left, only the remaining fraction is dealt, so total
-        // damage equals DPS times duration. A remainder exactly equal to deltaTime matches neither
-        // branch and is never dealt.
+        // With a frame or less of DOT left, only the remaining fraction is dealt, so total
+        // damage equals DPS times duration.
         if (DOTTimeLeft > Time.deltaTime)
         {
             damage = Time.deltaTime * DOT_DPS;
             DOTTimeLeft -= Time.deltaTime;
         }
-        else if (DOTTimeLeft < Time.deltaTime && DOTTimeLeft > 0)
+        else if (DOTTimeLeft <= Time.deltaTime && DOTTimeLeft > 0)
         {
             damage = DOTTimeLeft * DOT_DPS;
             DOTTimeLeft = 0;
