@@ -28,7 +28,7 @@ public static class Scene
         coinSpawner.transform.localPosition = new Vector3(0, 1, 3);
         coinSpawner.coin = coin;
 
-        var transition = Fill(Script<Transition>("Transition", canvas));
+        var transition = Fill(Script<Transition>("Transition", canvas, false));
         transition.image.color = new Color(0, 0, 0, 0);
         var mainMenu = Script<MainMenu>("MainMenu", canvas, false);
         mainMenu.transition = transition;

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class Transition : MonoBehaviour {
 
     //currentPhase -1 = none, 0 = fadingUp, 1 = fadingDown
-    int currentPhase;
+    int currentPhase = -1;
     float FadeTime;
     float currentTime;
     
@@ -19,7 +19,6 @@ public class Transition : MonoBehaviour {
     Callback handler;
 
     void Start () {
-        currentPhase = -1;
         // Each direction takes 0.5 s, so a full transition lasts 1 s.
         FadeTime = 0.5f;
         currentTime = 0;

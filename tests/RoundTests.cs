@@ -24,6 +24,7 @@ public class RoundTests
         Assert.False(Find("GameMenu.MoveCircle").activeSelf);
         game.Do("wait 3");
         Assert.Equal(0, Globals.NumEnemiesAlive);
+        Assert.False(Find("Transition").activeSelf);
 
         string[] pulsing = { "GameMenu.MoveCircle", "GameMenu.Ability1", "GameMenu.Ability2", "HealthBar", "GameMenu.tantrumContainer", "GameMenu.experienceBar" };
         string[] steps = { "ShowMovement", "ShowAttack", "ShowHealth", "ShowTemperTantrum", "ShowLevelingUp", "ShowFinish" };
