@@ -411,12 +411,13 @@ public class Enemy : MonoBehaviour
     public virtual void PoofEnemy()
     {
         if(!IsDead)
+        {
             Destroy(healthBar.gameObject);
+            // An enemy that already died was taken off the count by KillEnemy.
+            Globals.NumEnemiesAlive--;
+        }
         Instantiate(PoofEffect, transform.position, Quaternion.identity);
         IsDead = true;
-        // Decrements without checking IsDead, so poofing an enemy that has already died lowers the
-        // count twice.
-        Globals.NumEnemiesAlive--;
         Destroy(gameObject);
     }
 }

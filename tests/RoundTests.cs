@@ -149,6 +149,7 @@ public class RoundTests
         baby.ApplyDamage(100000);
         game.Do("wait 4");
         Assert.True(Find("GameMenu.EndUI").activeSelf);
+        Assert.Equal(0, Globals.NumEnemiesAlive);
         Assert.Equal("15", Text("GameMenu.EndScore"));
         Assert.True(Find("GameMenu.NewBest").activeSelf);
         Assert.True(Find("GameMenu.EndNewAbilities").activeSelf);
