@@ -129,10 +129,8 @@ public class LevelCamera : MonoBehaviour
 
 				music.volume = Mathf.Lerp(0, 1, fadeTimeLeft / timePerFade);
 
-				// This clears goToClip rather than goToMusic, so once restored this branch keeps
-				// running each frame with volume held at 1.
 				if (fadeTimeLeft == timePerFade) {
-					goToClip = false;
+					goToMusic = false;
 				}
 			} else {
 				fadeTimeLeft -= Time.deltaTime;

@@ -319,7 +319,7 @@ public class Player : MonoBehaviour {
 		{
 			if (ab.ID == id)
 			{	
-				ab.ActivateAbility();
+				ab.ActivateAbilityAnimation();
 			}
 		}
 	}

@@ -62,8 +62,9 @@ public class Selfie : MonoBehaviour {
 		
 		//converts texture to bytearray, saves image to persistent data storage
 		var screenShot = tex.EncodeToPNG();
+		Destroy(tex);
 
-		var path = Application.persistentDataPath + "/Screenshots/selfie.jpg";
+		var path = Application.persistentDataPath + "/Screenshots/selfie.png";
 		Directory.CreateDirectory(string.Format("{0}/Screenshots",Application.persistentDataPath));
 		File.WriteAllBytes(path, screenShot);
 		

@@ -202,7 +202,7 @@ public class MenuTests
         Assert.Equal(3, Math.Min(tilt, 360 - tilt), 2);
 
         first.Do("call Selfie ShareSelfie");
-        string path = first.Folder + "/Screenshots/selfie.jpg";
+        string path = first.Folder + "/Screenshots/selfie.png";
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(path)[..4]);
         Assert.Equal("[share] Check out my Ninja Baby! | " + path, Host.Told.Last());
 
