@@ -75,13 +75,13 @@ public class Enemy : MonoBehaviour
 
         // Truncated to a whole number so FullHealth matches Health exactly and the bar starts at
         // 1.
-        Health = (int)((float)LevelSystem.GetEnemyHealth() * LevelSystem.GetEnemyHealthFactor(type));
+        Health = (int)(LevelSystem.GetEnemyHealth() * LevelSystem.GetEnemyHealthFactor(type));
         FullHealth = (int)Health;
         DamageFactor = LevelSystem.GetEnemyAttackFactor(type);
         XPFactor = LevelSystem.GetEnemyXPFactor(type);
 
         // Parented and zeroed so the spawn effect sits on the enemy and moves with it.
-        var spawnEffect = (GameObject)Instantiate(SpawnEffect);
+        var spawnEffect = Instantiate(SpawnEffect);
         spawnEffect.transform.SetParent(transform);
         spawnEffect.transform.localPosition = Vector3.zero;
 
@@ -336,7 +336,7 @@ public class Enemy : MonoBehaviour
 
         // CRAWLER kills count only while CRAWLER is the selected challenge type, and a BEAR_BOSS
         // counts as five crawlers.
-        if ((int)type == (int)PlayerData.Challenge2EnemyType && PlayerData.Challenge2EnemyType == (int)EnemyType.CRAWLER)
+        if ((int)type == PlayerData.Challenge2EnemyType && PlayerData.Challenge2EnemyType == (int)EnemyType.CRAWLER)
         {
             PlayerData.Challenge2CurrentCount++;
         }
@@ -384,7 +384,7 @@ public class Enemy : MonoBehaviour
         {
             if (Random.Range(0f, 100f) <= c)
             {
-                var inst = (GameObject)Instantiate(Coin);
+                var inst = Instantiate(Coin);
                 inst.transform.SetParent(Globals.levelContainer.transform);
                 inst.transform.position = transform.position + new Vector3(0, 1, 0);
                 inst.GetComponent<Rigidbody>().AddForce(Random.Range(-3f, 3f), 5, Random.Range(-3f, 3f), ForceMode.VelocityChange);

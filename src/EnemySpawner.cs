@@ -44,7 +44,7 @@ public class EnemySpawner : MonoBehaviour
 		}
 
 		if (desiredEnemyTemplate != null) {
-			GameObject spawnedEnemy = (GameObject)Instantiate(desiredEnemyTemplate);
+			GameObject spawnedEnemy = Instantiate(desiredEnemyTemplate);
 			spawnedEnemy.transform.SetParent(Globals.levelContainer.transform);
 			spawnedEnemy.GetComponent<Enemy>().InitEnemy(player);
 
@@ -74,7 +74,7 @@ public class EnemySpawner : MonoBehaviour
 		}
 
 		if (chosenEnemy != null) {
-			GameObject enemy = (GameObject)Instantiate(chosenEnemy);
+			GameObject enemy = Instantiate(chosenEnemy);
 			enemy.transform.SetParent(Globals.levelContainer.transform);
 			enemy.GetComponent<Enemy>().InitEnemy(player);
 

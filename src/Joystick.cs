@@ -21,7 +21,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
         // The knob travels at most 50 px on a 1920-wide screen and scales with screen width, so 25
         // px at 960.
-        maxMove = 50.0f * ((float)Screen.width / 1920.0f);
+        maxMove = 50.0f * (Screen.width / 1920.0f);
         restingPos = transform.position;
     }
 

@@ -24,7 +24,7 @@ public class LevelBar : MonoBehaviour
 
         XP.text = currentXP.ToString() + "/" + maxXP.ToString();
         // A maxXP of zero here would make the fill NaN or infinite.
-        XPBar.fillAmount = (float)currentXP / (float)maxXP;
+        XPBar.fillAmount = (float)currentXP / maxXP;
 
 
     }

@@ -430,7 +430,7 @@ public class Player : MonoBehaviour {
 
 				if (healthBar != null)
 				{
-					healthBar.ReportHealth((float)health / (float)maxHealth);
+					healthBar.ReportHealth((float)health / maxHealth);
 				}
 
 				// The timer counts down even outside a tantrum and is clamped at 0, so the end
@@ -927,7 +927,7 @@ public class DiaperSmash : Ability
 
 	public override void OnSecondAnimationEvent()
 	{
-		GameObject obj = (GameObject)GameObject.Instantiate((GameObject)effectTemplate);
+		GameObject obj = GameObject.Instantiate(effectTemplate);
 		obj.transform.position = player.transform.position;
 
 		GameObject collObj = (GameObject)GameObject.Instantiate(colliderTemplate, 
@@ -1008,7 +1008,7 @@ public class HeadButt : Ability {
 
 		Vector3 effectPosition = player.transform.FindChild("HeadButtEffect").position;
 
-		GameObject obj = (GameObject)GameObject.Instantiate((GameObject)effectTemplate, 
+		GameObject obj = (GameObject)GameObject.Instantiate(effectTemplate, 
 			effectPosition, 
 			Quaternion.identity);
 
