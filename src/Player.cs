@@ -930,7 +930,7 @@ public class DiaperSmash : Ability
 		GameObject obj = GameObject.Instantiate(effectTemplate);
 		obj.transform.position = player.transform.position;
 
-		GameObject collObj = (GameObject)GameObject.Instantiate(colliderTemplate, 
+		GameObject.Instantiate(colliderTemplate, 
 			player.transform.position, 
 			player.transform.rotation);
 
@@ -1008,7 +1008,7 @@ public class HeadButt : Ability {
 
 		Vector3 effectPosition = player.transform.FindChild("HeadButtEffect").position;
 
-		GameObject obj = (GameObject)GameObject.Instantiate(effectTemplate, 
+		GameObject.Instantiate(effectTemplate, 
 			effectPosition, 
 			Quaternion.identity);
 

@@ -8,7 +8,6 @@ public class PlayerSpawner : MonoBehaviour
 	/// The player appears at this spawner's position and rotation.
 	/// </summary>
 	public GameObject InitPlayerSpawner() {
-		GameObject player = (GameObject)Instantiate(playerTemplate, transform.position, transform.rotation);
-		return player;
+		return (GameObject)Instantiate(playerTemplate, transform.position, transform.rotation);
 	}
 }
