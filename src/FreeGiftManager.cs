@@ -15,8 +15,8 @@ public class FreeGiftManager : MonoBehaviour
 		// Once the stored time has passed and no gift is pending, rolls 25, 30, 35, 40, 45 or 50
 		// coins and saves them.
 		if (DateTime.Now.Ticks > long.Parse(PlayerData.FreeGiftNextTicks) && PlayerData.FreeGiftNumCoins == 0) {
-			int ticksPerCoin = UnityEngine.Random.Range(0, 6);
-			PlayerData.FreeGiftNumCoins = 25+ticksPerCoin*5;
+			int random = UnityEngine.Random.Range(0, 6);
+			PlayerData.FreeGiftNumCoins = 25+random*5;
 			PlayerData.Save();
 		}
 	}

@@ -48,8 +48,8 @@ public class GameplayManager : MonoBehaviour
 	public void StartLevel()
 	{
 		// Levels is filled in Start, so StartLevel must not be called before Start has run.
-		int R = UnityEngine.Random.Range(0,Levels.Length);
-		InitLevel (Levels [R]);
+		int levelIndex = UnityEngine.Random.Range(0,Levels.Length);
+		InitLevel (Levels [levelIndex]);
 		// InitLevel must run first because it creates the player that InitPlayer sets up.
 		InitPlayer ();
 		InitAbilityButtons ();
@@ -73,7 +73,7 @@ public class GameplayManager : MonoBehaviour
 		// Logs the chosen level, both abilities and each equipped costume piece.
 		Analytics.CustomEvent("LevelStart", new Dictionary<string, object>
 			{
-				{ "Level", Levels[R] },
+				{ "Level", Levels[levelIndex] },
 				{ "Slot1", PlayerData.Slot1Ability.ToString() },
 				{ "Slot2", PlayerData.Slot2Ability.ToString() },
 				{ "Head", PlayerData.Head },
@@ -159,8 +159,8 @@ public class GameplayManager : MonoBehaviour
 	{
 		level = ((GameObject)Instantiate(Resources.Load("Levels/" +levelName))).GetComponent<Level>();
 		level.transform.SetParent(Globals.levelContainer.transform);
-		GameObject play = level.InitLevel();
-		player = play.GetComponent<Player>();
+		GameObject playerObj = level.InitLevel();
+		player = playerObj.GetComponent<Player>();
 	}
 
 	void InitPlayer()

@@ -72,10 +72,10 @@ public class LevelCamera : MonoBehaviour
 	/// Fades the current track out over timePerFade, swaps to the given clip, then fades it back
 	/// in; calling again restarts the fade from full volume.
 	/// </summary>
-	public void FadeToMusic(AudioClip music) {
+	public void FadeToMusic(AudioClip clip) {
 		goToClip = true;
 		goToMusic = false;
-		fadeToClip = music;
+		fadeToClip = clip;
 
 		isFadingUp = false;
 		fadeTimeLeft = timePerFade;

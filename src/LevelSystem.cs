@@ -132,13 +132,13 @@ public static class LevelSystem
 
 	public static float GetTantrumTimeFactor()
 	{
-		float[] TantrumSlowDownSeconds = new float[]{5, 7, 9, 11, 13};
+		float[] TantrumSeconds = new float[]{5, 7, 9, 11, 13};
 		
 		int TantrumLevel = GetAbilityLevel(AbilityID.TEMPER_TANTRUM, PlayerLevel);
 		
 		// TEMPER_TANTRUM has five entries (levels 1, 7, 13, 19, 24), so the index stays within 0
 		// to 4.
-		return TantrumSlowDownSeconds[TantrumLevel-1];
+		return TantrumSeconds[TantrumLevel-1];
 	}
 
 	public static float GetDiaperSmashAttackFactor()
@@ -195,24 +195,24 @@ public static class LevelSystem
 
 	public static int GetHealth()
 	{
-		double CurrSize = StartHealth;
+		double Health = StartHealth;
 		// Compounds 30% per level above 1: level 1 is 100, level 2 is 130, level 3 is 169 after
 		// truncation.
 		for(int i = 1; i<PlayerLevel; i++)
 		{
-			CurrSize = CurrSize + IncreasePerLevelHealth*CurrSize;
+			Health = Health + IncreasePerLevelHealth*Health;
 		}
-		return (int)CurrSize;
+		return (int)Health;
 	} 
 
 	public static int GetEnemyHealth()
 	{
-		double CurrSize = StartEnemyHealth;
+		double EnemyHealth = StartEnemyHealth;
 		for(int i = 1; i<PlayerLevel; i++)
 		{
-			CurrSize = CurrSize + IncreasePerLevelEnemyHealth*CurrSize;
+			EnemyHealth = EnemyHealth + IncreasePerLevelEnemyHealth*EnemyHealth;
 		}
-		return (int)CurrSize;
+		return (int)EnemyHealth;
 	} 
 
 	/// <summary>
@@ -221,12 +221,12 @@ public static class LevelSystem
 	/// </summary>
 	public static int GetCurrentLevelMaxXP()
 	{
-		int CurrSize = StartLevelXP;
+		int MaxXP = StartLevelXP;
 		for(int i = 1; i<PlayerLevel; i++)
 		{
-			CurrSize = CurrSize + (int)(CurrSize*IncreasePerLevel);
+			MaxXP = MaxXP + (int)(MaxXP*IncreasePerLevel);
 		}
-		return CurrSize;
+		return MaxXP;
 	} 
 
 	public static int GetCurrentLevelXP()
@@ -236,12 +236,12 @@ public static class LevelSystem
 
 	public static int GetBaseEnemyXP()
 	{
-		float CurrSize = BaseStartEnemiesXP;
+		float EnemyXP = BaseStartEnemiesXP;
 		for(int i = 1; i<PlayerLevel; i++)
 		{
-			CurrSize = CurrSize + CurrSize*IncreasePerLevelEnemyXP;
+			EnemyXP = EnemyXP + EnemyXP*IncreasePerLevelEnemyXP;
 		}
-		return (int)CurrSize;
+		return (int)EnemyXP;
 	} 
 
 	/// <summary>

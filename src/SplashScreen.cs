@@ -134,10 +134,10 @@ public class SplashScreen : MonoBehaviour
                     currentScaleTime = scaleTime;
                 }
                 
-                Vector3 temp = NinjaScaleImage.transform.localScale;
-                temp.x = Mathf.SmoothStep(0.7f, 1.0f, currentScaleTime / scaleTime);
-                temp.y = Mathf.SmoothStep(0.7f, 1.0f, currentScaleTime / scaleTime);
-                NinjaScaleImage.transform.localScale = temp;
+                Vector3 scale = NinjaScaleImage.transform.localScale;
+                scale.x = Mathf.SmoothStep(0.7f, 1.0f, currentScaleTime / scaleTime);
+                scale.y = Mathf.SmoothStep(0.7f, 1.0f, currentScaleTime / scaleTime);
+                NinjaScaleImage.transform.localScale = scale;
 
             }
         }
