@@ -46,7 +46,7 @@ public class SplashScreen : MonoBehaviour
             // One timer is shared by all phases and reset to 0 at each phase change, so time past
             // a phase's end is dropped.
             currentTime += Time.deltaTime;
-            //phase 1: Fade in, overlay alpha from 1 to 0
+            //phase 0: Fade in, overlay alpha from 1 to 0
             if (currentPhase == 0)
             {
                 Color c = TransitionImage.color;
@@ -61,7 +61,7 @@ public class SplashScreen : MonoBehaviour
             }
             else if (currentPhase == 1)
             {
-                //phase 2: Wait for syvator
+                //phase 1: Wait for syvator
                 if (currentTime >= syvatorTime)
                 {
                     currentTime = 0;
